@@ -12,6 +12,17 @@ namespace NSNamedPipes
         public CNamedPipeClient()
         {
         }
+        // Sends strMessage to the pipe and reads its answer; returns 0, or the error code of a failed call.
+        public uint m_fnExchange(string strPipeName, string strMessage)
+        {
+            char[] szReadBuffer = new char[256];
+            uint nNumberOfBytesRead = 0;
+            if (CallNamedPipe(strPipeName, strMessage.ToCharArray(), (uint)strMessage.Length, szReadBuffer, (uint)szReadBuffer.Length, ref nNumberOfBytesRead, 5000) == 0)
+            {
+                return GetLastError();
+            }
+            return 0;
+        }
         private void Class_Terminate()
         {
         }

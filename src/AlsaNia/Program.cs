@@ -1,0 +1,18 @@
+using System;
+using System.Windows.Forms;
+using ETSettingsNS;
+
+namespace AlsaNia
+{
+    internal static class Program
+    {
+        [STAThread]
+        private static void Main()
+        {
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+            ETSettings.PopulateSettingsFromSystem();
+            Application.Run(new AlsaNia());
+        }
+    }
+}
