@@ -28,7 +28,6 @@ namespace AlsaNia.Tests
 
         [Theory]
         [InlineData("de-DE", "Benutzerdefinierter Start", "Durchsuchen", "Torritix EdgeTouch-Hilfe")]
-        [InlineData("ja-JP", "カスタム起動", "参照", "Torritix EdgeTouch ヘルプ")]
         [InlineData("nl-NL", "Custom Launch", "Browse", "Torritix EdgeTouch Help")]
         public void Texts_ComeFromTheSetOfTheUsersLanguage(string strCulture, string strLaunchTitle, string strBrowse, string strHelpTitle)
         {

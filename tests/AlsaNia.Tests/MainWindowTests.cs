@@ -125,6 +125,7 @@ namespace AlsaNia.Tests
                 Assert.Equal("-b", GetValue(Registry.CurrentUser, GlidePath + @"\CustomMenu2\3", "Args"));
                 Assert.Equal(1, GetValue(Registry.CurrentUser, GlidePath + @"\CustomMenu2\3", "MenuFootprint"));
 
+                listView.Items[3].Selected = true;
                 WhenShown<CustomLaunch>(delegate(CustomLaunch dialog)
                 {
                     dialog.FilePath = strNew + ".missing";
