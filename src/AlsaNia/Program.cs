@@ -10,7 +10,6 @@ namespace AlsaNia
         private static void Main()
         {
             Application.EnableVisualStyles();
-            Application.SetCompatibleTextRenderingDefault(false);
             ETSettings.PopulateSettingsFromSystem();
             Application.Run(new AlsaNia());
         }
