@@ -130,10 +130,14 @@ namespace ETSettingsNS
 
 
 	                string sDelim = "\\";
-						rkBase = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(
-						"SOFTWARE\\Clients\\StartMenuInternet" + sDelim + 
+						string sCommand = "SOFTWARE\\Clients\\StartMenuInternet" + sDelim + 
 														sPath + sDelim +
-						"\\shell\\open\\command" );
+						"\\shell\\open\\command";
+						rkBase = Microsoft.Win32.Registry.CurrentUser.OpenSubKey( sCommand );
+						if( rkBase == null )
+						{
+							rkBase = Microsoft.Win32.Registry.LocalMachine.OpenSubKey( sCommand );
+						}
 
 
 	                sKey = "";
@@ -189,10 +193,14 @@ namespace ETSettingsNS
 					rkBase.Close();
 
 					string sDelim = "\\";
-						rkSub = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(
-						"SOFTWARE\\Clients\\Contacts" + sDelim + 
+						string sCommand = "SOFTWARE\\Clients\\Contacts" + sDelim + 
 						sPath + sDelim +
-						"\\shell\\open\\command" );
+						"\\shell\\open\\command";
+						rkSub = Microsoft.Win32.Registry.CurrentUser.OpenSubKey( sCommand );
+						if( rkSub == null )
+						{
+							rkSub = Microsoft.Win32.Registry.LocalMachine.OpenSubKey( sCommand );
+						}
 	
 					if( rkSub != null )
 					{
@@ -242,10 +250,14 @@ namespace ETSettingsNS
 					rkBase.Close();
 
 					string sDelim = "\\";
-						rkSub = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(
-						"SOFTWARE\\Clients\\Mail" + sDelim + 
+						string sCommand = "SOFTWARE\\Clients\\Mail" + sDelim + 
 						sPath + sDelim +
-						"\\shell\\open\\command" );
+						"\\shell\\open\\command";
+						rkSub = Microsoft.Win32.Registry.CurrentUser.OpenSubKey( sCommand );
+						if( rkSub == null )
+						{
+							rkSub = Microsoft.Win32.Registry.LocalMachine.OpenSubKey( sCommand );
+						}
 	
 					if( rkSub != null )
 					{
@@ -467,17 +479,23 @@ namespace ETSettingsNS
 
                 int npos = sMail.IndexOf('"', 1);
 
-                if ( npos > 0) // Command had quotes around path, and maybe params, so parse them out
+                if ( sMail.StartsWith("\"") && npos > 0) // Command had quotes around path, and maybe params, so parse them out
                 {
                                       
                     newTag4.strParams = sMail.Substring(npos + 1);
                     newTag4.strExePath = sMail.Substring(1, npos - 1);
                 }
                
-                else // No quotes?
+                else // No quotes around the path?
                 {
                     newTag4.strExePath = sMail;
 
+                    int nSpace = sMail.IndexOf(' ');
+                    if (!System.IO.File.Exists(sMail) && nSpace > 0) // Path, then params
+                    {
+                        newTag4.strParams = sMail.Substring(nSpace);
+                        newTag4.strExePath = sMail.Substring(0, nSpace);
+                    }
                 }
                 
 
@@ -514,17 +532,23 @@ namespace ETSettingsNS
                 
                 int npos = sWeb.IndexOf('"', 1);
 
-                if (npos > 0) // Command had quotes around path, and maybe params, so parse them out
+                if (sWeb.StartsWith("\"") && npos > 0) // Command had quotes around path, and maybe params, so parse them out
                 {
                        
                         newTag5.strParams = sWeb.Substring(npos + 1);
                         newTag5.strExePath = sWeb.Substring(1, npos - 1);
                 }
                 
-                else // No quotes?
+                else // No quotes around the path?
                 {
                          newTag5.strExePath = sWeb;
 
+                         int nSpace = sWeb.IndexOf(' ');
+                         if (!System.IO.File.Exists(sWeb) && nSpace > 0) // Path, then params
+                         {
+                             newTag5.strParams = sWeb.Substring(nSpace);
+                             newTag5.strExePath = sWeb.Substring(0, nSpace);
+                         }
                 }
                 
                 if (System.IO.File.Exists(newTag5.strExePath))
@@ -570,7 +594,7 @@ namespace ETSettingsNS
 			for( index = nButton; index < 7; index++ )
 			{
 				ETSettings.MenuOptions.SetCustomMenuItem( 0, index, blankTag );
-				ETSettings.CustomButtonTags[ index ] = blankTag;
+				ETSettings.CustomButtonTagsClassic[ index ] = blankTag;
 			}
 			 
 			// Tell the running service to update via the named pipe

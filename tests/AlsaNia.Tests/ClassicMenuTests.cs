@@ -79,7 +79,11 @@ namespace AlsaNia.Tests
         [Fact]
         public void ClassicMenu_WithNothingRegistered_HoldsOnlyTheControlPanel()
         {
+            ETSettings.ButtonTag customTag = new ETSettings.ButtonTag();
+            ETSettings.CustomButtonTags[6] = customTag;
             ETSettings.SetupClassicMenu();
+            Assert.Same(customTag, ETSettings.CustomButtonTags[6]);
+            Assert.Equal(-1, ETSettings.CustomButtonTagsClassic[6].nButtonType);
             Assert.Equal(3, GetValue(Registry.CurrentUser, DefaultMenu + "0", "ButtonType"));
             for (int nSlot = 1; nSlot < 7; nSlot++)
             {
@@ -101,6 +105,14 @@ namespace AlsaNia.Tests
 
             SetValues(Registry.ClassesRoot, @"Applications\WINWORD.EXE\shell\edit\command", "", "word-command");
             Assert.Equal("word-command", ETSettings.GetRegDefaultsApp_Editor());
+
+            foreach (string strClients in new[] { "Mail", "StartMenuInternet", "Contacts" })
+            {
+                SetValues(Registry.CurrentUser, @"SOFTWARE\Clients\" + strClients, "", "U");
+                SetValues(Registry.CurrentUser, @"SOFTWARE\Clients\" + strClients + @"\U\shell\open\command", "", "user-command");
+            }
+            Assert.Equal(new[] { "user-command", "user-command", "user-command" },
+                new[] { ETSettings.GetRegDefaultsApp_Mail(), ETSettings.GetRegDefaultsApp_Web(), ETSettings.GetRegDefaultsApp_Contacts() });
         }
 
         [Fact]
