@@ -27,6 +27,8 @@ namespace AlsaNia
         protected bool m_bShowAdvanced = false;
         private Label label_DragDropDescription;
         private PictureBox pictureBoxAppIcon;
+        private string m_strPathBeforeDrag;
+        private Image m_imageBeforeDrag;
         private System.ComponentModel.Container components;
         [DllImport("user32.dll", EntryPoint="WindowFromPoint")]
         private static extern IntPtr WindowFromPoint(Point Point);
@@ -240,7 +242,7 @@ namespace AlsaNia
         {
             if (this.textBox_Path.Text.Length > 0)
             {
-                this.openFileDialog1.InitialDirectory = this.textBox_Path.Text;
+                this.openFileDialog1.InitialDirectory = File.Exists(this.textBox_Path.Text) ? Path.GetDirectoryName(this.textBox_Path.Text) : this.textBox_Path.Text;
             }
             else
             {
@@ -250,11 +252,18 @@ namespace AlsaNia
             if (this.openFileDialog1.ShowDialog() == DialogResult.OK)
             {
                 this.textBox_Path.Text = this.openFileDialog1.FileName;
-                pictureBoxAppIcon.Image = Icon.ExtractAssociatedIcon(this.openFileDialog1.FileName).ToBitmap();
+                using (Icon appIcon = Icon.ExtractAssociatedIcon(this.openFileDialog1.FileName))
+                {
+                    if (pictureBoxAppIcon.Image != null)
+                        pictureBoxAppIcon.Image.Dispose();
+                    pictureBoxAppIcon.Image = appIcon.ToBitmap();
+                }
             }
         }
         private void CustomLaunch_DragEnter(object sender, DragEventArgs e)
         {
+            this.m_strPathBeforeDrag = this.textBox_Path.Text;
+            this.m_imageBeforeDrag = this.pictureBoxAppIcon.Image;
             if (e.Data.GetDataPresent(DataFormats.FileDrop))
             {
                 e.Effect = DragDropEffects.Copy;
@@ -263,9 +272,12 @@ namespace AlsaNia
                 if (astrFiles.Length > 0)
                 {
                     strAppPath = astrFiles[0];
-                    if (strAppPath.Length > 0)
+                    if (File.Exists(strAppPath))
                     {
-                        pictureBoxAppIcon.Image = Icon.ExtractAssociatedIcon(strAppPath).ToBitmap();
+                        using (Icon appIcon = Icon.ExtractAssociatedIcon(strAppPath))
+                        {
+                            pictureBoxAppIcon.Image = appIcon.ToBitmap();
+                        }
                         this.textBox_Path.Text = strAppPath;
                     }
                 }
@@ -277,11 +289,20 @@ namespace AlsaNia
         }
         private void CustomLaunch_DragDrop(object sender, DragEventArgs e)
         {
+            if (this.m_imageBeforeDrag != null && this.m_imageBeforeDrag != this.pictureBoxAppIcon.Image)
+                this.m_imageBeforeDrag.Dispose();
+            this.m_strPathBeforeDrag = null;
         }
         private void CustomLaunch_DragLeave(object sender, EventArgs e)
         {
-            this.pictureBoxAppIcon.Image = null;
-            this.textBox_Path.Text = "";
+            // A drag that has already been dropped or left has nothing to put back.
+            if (this.m_strPathBeforeDrag == null)
+                return;
+            if (this.pictureBoxAppIcon.Image != this.m_imageBeforeDrag)
+                this.pictureBoxAppIcon.Image.Dispose();
+            this.pictureBoxAppIcon.Image = this.m_imageBeforeDrag;
+            this.textBox_Path.Text = this.m_strPathBeforeDrag;
+            this.m_strPathBeforeDrag = null;
         }
         private void button_getWindow_MouseDown(object sender, MouseEventArgs e)
         {
@@ -387,6 +408,7 @@ namespace AlsaNia
                             oResManager = new ResourceManager("AlsaNia.fr-FR", oExecAssembly);
                             break;
                         }
+                    case 1034:
                     case 2058:
                     case 3082:
                     case 4106:

@@ -25,7 +25,12 @@ namespace AlsaNia
             try
             {
                 String strAppPath = Process.GetProcessById(nProcessID).MainModule.FileName;
-                pictureBoxAppIcon.Image = Icon.ExtractAssociatedIcon(strAppPath).ToBitmap();
+                using (Icon appIcon = Icon.ExtractAssociatedIcon(strAppPath))
+                {
+                    if (pictureBoxAppIcon.Image != null)
+                        pictureBoxAppIcon.Image.Dispose();
+                    pictureBoxAppIcon.Image = appIcon.ToBitmap();
+                }
                 this.textBox_Path.Text = strAppPath;
             }
             catch (Exception ex)

@@ -95,6 +95,7 @@ namespace AlsaNia
 						HelpFileName="3076.htm";
 						Resmgr = new ResourceManager("AlsaNia.zh-TW",UIAssembly);
 						break;
+					case 1034:
 					case 2058:
 					case 3082:	
 					case 16394:	
@@ -114,8 +115,7 @@ namespace AlsaNia
 					case 8202:	
 					case 17418:	
 					case 10250:	
-						// Every Spanish regional LCID maps to 1034.htm, but 1034 itself has no
-						// case and falls through to default.
+						// Every Spanish LCID maps to 1034.htm.
 						HelpFileName="1034.htm";
 						Resmgr = new ResourceManager("AlsaNia.es-ES",UIAssembly);
 						break;

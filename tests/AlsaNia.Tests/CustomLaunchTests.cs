@@ -68,6 +68,9 @@ namespace AlsaNia.Tests
                 dialog.Leave();
                 Assert.Equal("", dialog.FilePath);
                 Assert.Null(Find<PictureBox>(dialog, "pictureBoxAppIcon").Image);
+
+                dialog.Enter(new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { m_strFolder }), 0, 0, 0, DragDropEffects.All, DragDropEffects.None));
+                Assert.Equal("", dialog.FilePath);
             }
         }
 
