@@ -956,8 +956,7 @@ namespace ETSettingsNS
 
 								newTag = new ETSettings.ButtonTag();
 
-								int tempValue2 = index;					
-								string cMenuRegEntry = @"SOFTWARE\Veltafen\GlidePath\CustomMenu" + @"\" + tempValue2;
+								string cMenuRegEntry = @"SOFTWARE\Veltafen\GlidePath\CustomMenu" + @"\" + index;
 
 								rkBaseCM = Microsoft.Win32.Registry.CurrentUser.CreateSubKey( cMenuRegEntry );
 								if( rkBaseCM != null )
@@ -1018,8 +1017,7 @@ namespace ETSettingsNS
 	
 							newTag2 = new ETSettings.ButtonTag();
 
-							int tempValue2 = index;					
-							string cMenuRegEntry = @"SOFTWARE\Veltafen\GlidePath\CustomMenu2" + @"\" + tempValue2;
+							string cMenuRegEntry = @"SOFTWARE\Veltafen\GlidePath\CustomMenu2" + @"\" + index;
 
 							rkBaseCM2 = Microsoft.Win32.Registry.CurrentUser.CreateSubKey( cMenuRegEntry );
 							if( rkBaseCM2 != null )
@@ -1078,8 +1076,7 @@ namespace ETSettingsNS
 
 							newTag3 = new ETSettings.ButtonTag();
 
-							int tempValue2 = index;					
-							string cMenuRegEntry = @"SOFTWARE\Veltafen\GlidePath\DefaultMenu" + @"\" + tempValue2;
+							string cMenuRegEntry = @"SOFTWARE\Veltafen\GlidePath\DefaultMenu" + @"\" + index;
 
 							rkBaseCM3 = Microsoft.Win32.Registry.CurrentUser.CreateSubKey( cMenuRegEntry );
 							if( rkBaseCM3 != null )
@@ -1271,8 +1268,7 @@ namespace ETSettingsNS
 
 						if( index < nNumButtons )
 						{
-							int tempValue2 = index;
-							cCustomMenuRegEntry = cCustomMenuRegBase + @"\" + System.Convert.ToString( tempValue2 );
+							cCustomMenuRegEntry = cCustomMenuRegBase + @"\" + System.Convert.ToString( index );
 
 							rkEntryCM = Microsoft.Win32.Registry.CurrentUser.CreateSubKey( cCustomMenuRegEntry );
 
