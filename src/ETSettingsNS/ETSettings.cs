@@ -434,12 +434,8 @@ namespace ETSettingsNS
 
             newTag3 = new ETSettings.ButtonTag();
 
-            string cSystem;
-
-            cSystem = "";
-
-            newTag3.strExePath = cSystem;
-            newTag3.strParams = cSystem;
+            newTag3.strExePath = "";
+            newTag3.strParams = "";
     
             newTag3.nButtonType = 3;
             newTag3.nUniqueTypeID = 0;
@@ -464,12 +460,8 @@ namespace ETSettingsNS
           
                 newTag4 = new ETSettings.ButtonTag();
 
-                string cEmail;
-
-                cEmail = "";
-
-                newTag4.strExePath = cEmail;
-                newTag4.strParams = cEmail;
+                newTag4.strExePath = "";
+                newTag4.strParams = "";
 
                 newTag4.nButtonType = 0; // GP_BUTTON_TYPE_NORMAL;
                 newTag4.nUniqueTypeID = 6; // GP_BUTTON_TYPETOOLTIP_EMAIL;
@@ -520,10 +512,8 @@ namespace ETSettingsNS
                 ETSettings.ButtonTag newTag5;
                 newTag5 = new ETSettings.ButtonTag();
 
-                string cWeb = "";
-
-                newTag5.strExePath = cWeb;
-                newTag5.strParams = cWeb;
+                newTag5.strExePath = "";
+                newTag5.strParams = "";
 
                 newTag5.nButtonType = 0; // GP_BUTTON_TYPE_NORMAL;
                 newTag5.nUniqueTypeID = 7; // GP_BUTTON_TYPE_IEXPLORER;
@@ -641,9 +631,8 @@ namespace ETSettingsNS
 			public ButtonTag()
 			{
 				nButtonType = -1;
-				string str = "";
-				this.strExePath = str;
-				this.strParams = str;
+				this.strExePath = "";
+				this.strParams = "";
 				nUniqueTypeID = 0;
 				nMenuFootprint = 0;
 			}
