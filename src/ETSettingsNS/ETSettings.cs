@@ -868,7 +868,7 @@ namespace ETSettingsNS
 			// Read in the user settings from the registry. If not found in the registry //
 			// seed hardcode defaults.													 //
 			///////////////////////////////////////////////////////////////////////////////
-			unsafe public static int GetSettings()
+			public static int GetSettings()
 			{
 				Microsoft.Win32.RegistryKey rkBaseGP = null;		
 				int tempValue;
@@ -1143,7 +1143,7 @@ namespace ETSettingsNS
 			// Read the registry defaults for the user controllable settings. If not      //
 			// found in the registry seed hardcoded defaults.							  //
 			////////////////////////////////////////////////////////////////////////////////
-			unsafe public static int GetDefaultSettings()
+			public static int GetDefaultSettings()
 			{
 				Microsoft.Win32.RegistryKey rkBaseGP = null;		
 				int tempValue;
