@@ -36,12 +36,12 @@ namespace AlsaNia
         private static extern long GetWindowThreadProcessId(IntPtr handle, ref int lpdwProcessID);
         public CustomLaunch()
         {
-            var t = false;
+            var bInitialized = false;
             try
             {
                 InitializeComponent();
-                var r = new ResourceManager("AlsaNia.Graphics", Assembly.GetExecutingAssembly());
-                m_imageBullseye = (Image)r.GetObject("Target1");
+                var oResManager = new ResourceManager("AlsaNia.Graphics", Assembly.GetExecutingAssembly());
+                m_imageBullseye = (Image)oResManager.GetObject("Target1");
                 try
                 {
                     m_curBullseye = new Cursor(Assembly.GetExecutingAssembly().GetManifestResourceStream("Target.cur"));
@@ -51,11 +51,11 @@ namespace AlsaNia
                     m_curBullseye = Cursors.Cross;
                 }
                 m_strOFDFilter = "";
-                t = true;
+                bInitialized = true;
             }
             finally
             {
-                if (!t)
+                if (!bInitialized)
                     base.Dispose(true);
             }
         }
