@@ -209,7 +209,7 @@ namespace AlsaNia
 			}
 			// Resmgr is set on every path that reaches here, since each switch branch and the
 			// catch assign it. The culture passed is ci, which stays null if the throw came before
-			// line 84.
+			// ci was made.
 			Text =Resmgr.GetString("TX_HELP_TITLE",ci);
 		}
 		protected override void Dispose( bool disposing )
